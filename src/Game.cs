@@ -111,10 +111,8 @@ public class Game : MonoBehaviour
 
         babkaMoodslider.value = babkaNalada / 100;
 
-        // Each label is fed the other character's count, so the on-screen names and the counts are
-        // swapped.
-        dedkoPukanceText.text = "" + babkaPukance;
-        babkaPukanceText.text = "" + dedkoPukance;
+        dedkoPukanceText.text = "" + dedkoPukance;
+        babkaPukanceText.text = "" + babkaPukance;
 
         // These checks run every frame while the condition holds, so the clip is restarted each
         // frame and the panel stays on.
@@ -233,10 +231,8 @@ public class Game : MonoBehaviour
 
             babkaPukance = babkaPukance + steal;
             dedkoPukance = dedkoPukance - steal;
-            // Sign and target are swapped relative to the label names, matching the swapped count
-            // labels above.
-            babkaPlusText.text = "-" + steal.ToString();
-            dedoMinusText.text = "+" + steal.ToString();
+            babkaPlusText.text = "+" + steal.ToString();
+            dedoMinusText.text = "-" + steal.ToString();
 
             babkaPravaRukaDefult.gameObject.SetActive(false);
             babkaPravaRukaSteal.gameObject.SetActive(true);
@@ -250,8 +246,7 @@ public class Game : MonoBehaviour
             audioSource.Play();
             dedoMinusText.text = "FAIL!";
             stealReady = false;
-            // A caught steal costs the same mood that eating three pieces gives.
-            babkaNalada = babkaNalada - triPukanceMood;
+            babkaNalada = babkaNalada - penalta;
             dedoMad = true;
 
             babkaPravaRukaDefult.gameObject.SetActive(false);
