@@ -24,12 +24,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(original.name + "(Clone)");
             copy.SetActive(original.activeSelf);
-            foreach (var part in original.components.Skip(1))
-            {
-                var clone = (Component)part.MemberwiseClone();
-                clone.gameObject = copy;
-                copy.components.Add(clone);
-            }
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return copy;
