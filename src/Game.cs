@@ -114,22 +114,28 @@ public class Game : MonoBehaviour
         dedkoPukanceText.text = "" + dedkoPukance;
         babkaPukanceText.text = "" + babkaPukance;
 
-        // These checks run every frame while the condition holds, so the clip is restarted each
-        // frame and the panel stays on.
+        // These checks run every frame while the condition holds, so the panel stays on; its clip
+        // starts only on the frame that shows the panel, so it plays through.
         if (babkaNalada <= 0 || babkaPukance < 0) // Game Over
         {
             babkaPukanceText.text = "";
             dedkoPukanceText.text = "";
+            if (gameOverPanel.gameObject.activeSelf == false)
+            {
+                audioSource.clip = lostSound;
+                audioSource.Play();
+            }
             gameOverPanel.gameObject.SetActive(true);
-            audioSource.clip = lostSound;
-            audioSource.Play();
         }
 
         if (babkaNalada >= 100) // Win Condition
         {
+            if (youWinPanel.gameObject.activeSelf == false)
+            {
+                audioSource.clip = winSound;
+                audioSource.Play();
+            }
             youWinPanel.gameObject.SetActive(true);
-            audioSource.clip = winSound;
-            audioSource.Play();
         }
 
         if (Input.GetKeyUp(KeyCode.Q) && babkaPukance > 0) // 1 pukanec

@@ -214,6 +214,9 @@ public class GameTests
         Assert.Contains("lostSound", Engine.heard);
         Assert.Equal("", Text("babkaPukanceText"));
         Assert.Equal("", Text("dedkoPukanceText"));
+        Engine.heard.Clear();
+        Program.Line("1"); // the clip plays through, not restarted each frame
+        Assert.DoesNotContain("lostSound", Engine.heard);
     }
 
     [Fact]
@@ -225,5 +228,8 @@ public class GameTests
         Program.Line("");
         Assert.True(Shown("youWinPanel"));
         Assert.Contains("winSound", Engine.heard);
+        Engine.heard.Clear();
+        Program.Line("1");
+        Assert.DoesNotContain("winSound", Engine.heard);
     }
 }
